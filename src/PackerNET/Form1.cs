@@ -1,6 +1,8 @@
 namespace PackerNET {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
+    using System.IO;
     using System.Windows.Forms;
     
     
@@ -201,19 +203,19 @@ namespace PackerNET {
         
         /// <summary>
         /// Cuts the file name off the executable path to get its folder. This relies on the path
-        /// containing a backslash.
+        /// containing the system's directory separator.
         /// </summary>
         private void Form1_Load(object sender, System.EventArgs e) {
             string text1 = System.Windows.Forms.Application.ExecutablePath;
             int num3 = text1.Length;
             int num2 = (num3 - 1);
-            // Scans back from the end until the character before num3 is the last backslash.
-            if ((text1[num2] != '\\')) {
+            // Scans back from the end until the character before num3 is the last separator.
+            if ((text1[num2] != System.IO.Path.DirectorySeparatorChar)) {
                 do {
                     int num1 = num2;
                     num2 = (num1 - 1);
                     num3 = num1;
-                } while ((text1[num2] != '\\'));
+                } while ((text1[num2] != System.IO.Path.DirectorySeparatorChar));
             }
             // For "C:\Tools\PackerNET.exe" (22 chars) the scan stops with num3 = 9, so Remove(8,
             // 14) leaves "C:\Tools" without a trailing backslash.
@@ -239,6 +241,238 @@ namespace PackerNET {
                 // chosen root.
                 this.dlgAddDir.SelectedPath = this.lblRootDir.Text;
             }
+        }
+        
+        private int BlockSize() {
+            return (4096 << this.trbBlockSize.Value);
+        }
+        
+        private int Methods() {
+            return ((this.chkLZ.Checked ? 1 : 0) | (this.chkLZO.Checked ? 2 : 0) | (this.chkLZMA.Checked ? 4 : 0));
+        }
+        
+        /// <summary>
+        /// The drive speed in MB/s, or 0 when the pak is to be smallest.
+        /// </summary>
+        private int Speed() {
+            return (this.rbtSpeed.Checked ? this.trbDriveSpeed.Value : 0);
+        }
+        
+        internal static unsafe sbyte* NewString(string str) {
+            sbyte* pchar = ((sbyte*) (Module.@new(256)));
+            Module.StrToChar(str, pchar);
+            return pchar;
+        }
+        
+        /// <summary>
+        /// The ratio column's text for a file on disk: packed size / size with the current settings.
+        /// </summary>
+        private unsafe string Ratio(string file) {
+            MFEngine engine;
+            Module.EngineCreate(&engine);
+            sbyte* name = NewString(file);
+            int blockSize = this.BlockSize(), methods = this.Methods(), speed = this.Speed(), method, packed;
+            float ratio = Module.PackerFileRatio(engine.packer, name, &blockSize, &methods, &speed, &method, &packed);
+            Module.delete(name);
+            Module.EngineDestroy(&engine);
+            return ratio.ToString("0.000");
+        }
+        
+        private void AddRow(string file) {
+            this.lvFiles.Items.Add(new ListViewItem(new string[] { file, this.Ratio(file) }));
+        }
+        
+        private void AddFiles(object sender, EventArgs e) {
+            if ((this.dlgAddFiles.ShowDialog() == DialogResult.OK)) {
+                foreach (string file in this.dlgAddFiles.FileNames) {
+                    this.AddRow(file);
+                }
+            }
+        }
+        
+        private void AddDir(object sender, EventArgs e) {
+            if ((this.dlgAddDir.ShowDialog() == DialogResult.OK)) {
+                this.AddTree(this.dlgAddDir.SelectedPath);
+            }
+        }
+        
+        /// <summary>
+        /// Adds a row for every file below dir, going into its folders.
+        /// </summary>
+        private unsafe void AddTree(string dir) {
+            _WIN32_FIND_DATAA data;
+            sbyte* pattern = NewString(dir + Path.DirectorySeparatorChar + "*.*");
+            void* find = Module.FindFirstFileA(pattern, &data);
+            Module.delete(pattern);
+            if ((find != ((void*) (-1)))) {
+                do {
+                    string name = new string(data.cFileName);
+                    if (((name == ".") || (name == ".."))) {
+                        continue;
+                    }
+                    if (((data.dwFileAttributes & 0x10) != 0)) {
+                        this.AddTree(Path.Combine(dir, name));
+                    } else {
+                        this.AddRow(Path.Combine(dir, name));
+                    }
+                } while ((Module.FindNextFileA(find, &data) != 0));
+            }
+        }
+        
+        private void trbBlockSize_ValueChanged(object sender, EventArgs e) {
+            this.lblBlockSize.Text = ((this.BlockSize() / 1024) + " KB");
+        }
+        
+        /// <summary>
+        /// The method boxes, the speed/size buttons and the bars: the drive speed's label and the
+        /// ratio column follow them. A list that Open filled names files in a pak and is left as it is.
+        /// </summary>
+        private void Checkers_Click(object sender, EventArgs e) {
+            this.lblDriveSpeed.Text = (this.trbDriveSpeed.Value + " MB/s");
+            if (this.btnSave.Enabled) {
+                foreach (ListViewItem item in this.lvFiles.Items) {
+                    item.SubItems[1].Text = this.Ratio(item.Text);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// The name a file is stored under: its path relative to the root folder, which the label
+        /// holds upper-cased, or its file name alone when it lies outside the root.
+        /// </summary>
+        private string StoredName(string file) {
+            string root = (this.lblRootDir.Text + Path.DirectorySeparatorChar);
+            if (file.ToUpper().StartsWith(root)) {
+                return file.Substring(root.Length);
+            }
+            return Path.GetFileName(file);
+        }
+        
+        private void ShowProgress(int count) {
+            this.ProgressForm = new Progress();
+            this.ProgressForm.prbProgress.Maximum = count;
+            this.ProgressForm.Show();
+        }
+        
+        /// <summary>
+        /// Shows the next file in the Progress dialog; false once its Cancel has closed it.
+        /// </summary>
+        private bool Step(string file) {
+            Application.DoEvents();
+            if ((this.ProgressForm.DialogResult == DialogResult.Cancel)) {
+                return false;
+            }
+            this.ProgressForm.lblFileName.Text = file;
+            this.ProgressForm.prbProgress.Value++;
+            Application.DoEvents();
+            return true;
+        }
+        
+        private unsafe void Save(object sender, EventArgs e) {
+            if ((this.dlgSaveArchive.ShowDialog() != DialogResult.OK)) {
+                return;
+            }
+            this.pakName = this.dlgSaveArchive.FileName;
+            sbyte* pak = NewString(this.pakName);
+            CMMBlockPacker* packer = Module.BlockPackerCreate(pak, this.BlockSize());
+            this.ShowProgress(this.lvFiles.Items.Count);
+            foreach (ListViewItem item in this.lvFiles.Items) {
+                if (!this.Step(item.Text)) {
+                    break;
+                }
+                sbyte* file = NewString(item.Text);
+                sbyte* name = NewString(this.StoredName(item.Text));
+                Module.BlockPackerAddFile(packer, file, name, this.Methods(), this.Speed());
+                Module.delete(file);
+                Module.delete(name);
+            }
+            Module.BlockPackerDestroy(packer);
+            Module.delete(pak);
+            this.ProgressForm.Close();
+            this.btnTest.Enabled = true;
+        }
+        
+        /// <summary>
+        /// Reads pakName's directory into the packer and returns the names of its files.
+        /// </summary>
+        private unsafe List<string> ReadNames(MFPacker* packer) {
+            List<string> names = new List<string>();
+            sbyte* pak = NewString(this.pakName);
+            sbyte* list;
+            Module.PackerQueryNames(packer, pak, &list);
+            Module.delete(pak);
+            for (; (*list != 0); list += (Module.strlen(list) + 1)) {
+                names.Add(new string(list));
+            }
+            return names;
+        }
+        
+        private unsafe void Open(object sender, EventArgs e) {
+            if ((this.dlgOpenArchive.ShowDialog() != DialogResult.OK)) {
+                return;
+            }
+            this.pakName = this.dlgOpenArchive.FileName;
+            MFEngine engine;
+            Module.EngineCreate(&engine);
+            this.lvFiles.Items.Clear();
+            foreach (string name in this.ReadNames(engine.packer)) {
+                this.lvFiles.Items.Add(name);
+            }
+            Module.EngineDestroy(&engine);
+            this.btnExtract.Enabled = true;
+            this.btnTest.Enabled = true;
+            this.btnAddDirs.Enabled = false;
+            this.btnAddFiles.Enabled = false;
+            this.btnRemove.Enabled = false;
+            this.btnSave.Enabled = false;
+            this.menuItem5.Enabled = false;
+            this.groupBox1.Enabled = false;
+            this.groupBox2.Enabled = false;
+            this.groupBox3.Enabled = false;
+        }
+        
+        private unsafe void Test(object sender, EventArgs e) {
+            MFEngine engine;
+            Module.EngineCreate(&engine);
+            string damaged = "";
+            foreach (string name in this.ReadNames(engine.packer)) {
+                sbyte* file = NewString(name);
+                int size, packed, method;
+                if (!Module.PackerCheckFile(engine.packer, file, &size, &packed, &method)) {
+                    damaged += ("\n" + name);
+                }
+                Module.delete(file);
+            }
+            Module.EngineDestroy(&engine);
+            sbyte* text = NewString(((damaged == "") ? "All files passed." : ("Damaged files:" + damaged)));
+            // A text longer than the buffer is cut off there.
+            text[255] = 0;
+            sbyte* caption = NewString("Test");
+            Module.MessageBoxA(null, text, caption, 0);
+            Module.delete(text);
+            Module.delete(caption);
+        }
+        
+        private unsafe void Extract(object sender, EventArgs e) {
+            if ((this.dlgSelectDir.ShowDialog() != DialogResult.OK)) {
+                return;
+            }
+            MFEngine engine;
+            Module.EngineCreate(&engine);
+            List<string> names = this.ReadNames(engine.packer);
+            sbyte* dir = NewString(this.dlgSelectDir.SelectedPath);
+            this.ShowProgress(names.Count);
+            foreach (string name in names) {
+                if (!this.Step(name)) {
+                    break;
+                }
+                sbyte* file = NewString(name);
+                Module.PackerExtractFile(engine.packer, file, dir);
+                Module.delete(file);
+            }
+            Module.delete(dir);
+            Module.EngineDestroy(&engine);
+            this.ProgressForm.Close();
         }
     }
 }

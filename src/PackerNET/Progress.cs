@@ -108,5 +108,12 @@ namespace PackerNET {
         private void btnCancel_Click(object sender, System.EventArgs e) {
             this.Close();
         }
+        
+        /// <summary>
+        /// Tells the job behind the dialog to stop between files.
+        /// </summary>
+        private void Progress_Closed(object sender, System.EventArgs e) {
+            this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+        }
     }
 }
