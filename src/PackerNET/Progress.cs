@@ -27,7 +27,7 @@ namespace PackerNET {
             this.InitializeComponent();
         }
         
-        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+        protected override void Dispose(bool disposing) {
             if ((disposing && (this.components != null))) {
                 this.components.Dispose();
             }
@@ -43,50 +43,40 @@ namespace PackerNET {
             // 
             // btnCancel
             // 
-            System.Drawing.Point point1 = new System.Drawing.Point(304, 88);
-            this.btnCancel.Location = point1;
+            this.btnCancel.Location = new System.Drawing.Point(304, 88);
             this.btnCancel.Name = "btnCancel";
-            System.Drawing.Size size1 = new System.Drawing.Size(64, 23);
-            this.btnCancel.Size = size1;
+            this.btnCancel.Size = new System.Drawing.Size(64, 23);
             this.btnCancel.TabIndex = 7;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // prbProgress
             // 
-            System.Drawing.Point point2 = new System.Drawing.Point(8, 56);
-            this.prbProgress.Location = point2;
+            this.prbProgress.Location = new System.Drawing.Point(8, 56);
             this.prbProgress.Name = "prbProgress";
-            System.Drawing.Size size2 = new System.Drawing.Size(360, 23);
-            this.prbProgress.Size = size2;
+            this.prbProgress.Size = new System.Drawing.Size(360, 23);
             this.prbProgress.TabIndex = 6;
             // 
             // lblFileName
             // 
-            System.Drawing.Point point3 = new System.Drawing.Point(8, 24);
-            this.lblFileName.Location = point3;
+            this.lblFileName.Location = new System.Drawing.Point(8, 24);
             this.lblFileName.Name = "lblFileName";
-            System.Drawing.Size size3 = new System.Drawing.Size(360, 24);
-            this.lblFileName.Size = size3;
+            this.lblFileName.Size = new System.Drawing.Size(360, 24);
             this.lblFileName.TabIndex = 8;
             // 
             // label1
             // 
             this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
-            System.Drawing.Point point4 = new System.Drawing.Point(8, 5);
-            this.label1.Location = point4;
+            this.label1.Location = new System.Drawing.Point(8, 5);
             this.label1.Name = "label1";
-            System.Drawing.Size size4 = new System.Drawing.Size(100, 12);
-            this.label1.Size = size4;
+            this.label1.Size = new System.Drawing.Size(100, 12);
             this.label1.TabIndex = 9;
             this.label1.Text = "Current file:";
             // 
             // Progress
             // 
-            System.Drawing.Size size5 = new System.Drawing.Size(5, 13);
-            this.AutoScaleBaseSize = size5;
-            System.Drawing.Size size6 = new System.Drawing.Size(378, 114);
-            this.ClientSize = size6;
+            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.ClientSize = new System.Drawing.Size(378, 114);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.prbProgress);
