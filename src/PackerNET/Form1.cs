@@ -104,7 +104,7 @@ namespace PackerNET {
             this.InitializeComponent();
         }
         
-        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+        protected override void Dispose(bool disposing) {
             if ((disposing && (this.components != null))) {
                 this.components.Dispose();
             }
@@ -206,28 +206,28 @@ namespace PackerNET {
         /// containing the system's directory separator.
         /// </summary>
         private void Form1_Load(object sender, System.EventArgs e) {
-            string text1 = System.Windows.Forms.Application.ExecutablePath;
-            int num3 = text1.Length;
-            int num2 = (num3 - 1);
-            // Scans back from the end until the character before num3 is the last separator.
-            if ((text1[num2] != System.IO.Path.DirectorySeparatorChar)) {
+            string dir = System.Windows.Forms.Application.ExecutablePath;
+            int end = dir.Length;
+            int separator = (end - 1);
+            // Scans back from the end until the character before end is the last separator.
+            if ((dir[separator] != System.IO.Path.DirectorySeparatorChar)) {
                 do {
-                    int num1 = num2;
-                    num2 = (num1 - 1);
-                    num3 = num1;
-                } while ((text1[num2] != System.IO.Path.DirectorySeparatorChar));
+                    int previous = separator;
+                    separator = (previous - 1);
+                    end = previous;
+                } while ((dir[separator] != System.IO.Path.DirectorySeparatorChar));
             }
-            // For "C:\Tools\PackerNET.exe" (22 chars) the scan stops with num3 = 9, so Remove(8,
+            // For "C:\Tools\PackerNET.exe" (22 chars) the scan stops with end = 9, so Remove(8,
             // 14) leaves "C:\Tools" without a trailing backslash.
-            text1 = text1.Remove((num3 - 1), (text1.Length + (1 - num3)));
-            this.dlgOpenArchive.InitialDirectory = text1;
-            this.dlgSaveArchive.InitialDirectory = text1;
-            this.dlgAddFiles.InitialDirectory = text1;
-            this.dlgAddDir.SelectedPath = text1;
-            this.dlgSelectDir.SelectedPath = text1;
+            dir = dir.Remove((end - 1), (dir.Length + (1 - end)));
+            this.dlgOpenArchive.InitialDirectory = dir;
+            this.dlgSaveArchive.InitialDirectory = dir;
+            this.dlgAddFiles.InitialDirectory = dir;
+            this.dlgAddDir.SelectedPath = dir;
+            this.dlgSelectDir.SelectedPath = dir;
             // Upper-casing only affects display. The same text is later reused as a path, which
             // works because Windows paths are case-insensitive.
-            this.lblRootDir.Text = text1.ToUpper();
+            this.lblRootDir.Text = dir.ToUpper();
         }
         
         private void btnSetRootDir_Click(object sender, System.EventArgs e) {
@@ -310,7 +310,7 @@ namespace PackerNET {
                     if (((name == ".") || (name == ".."))) {
                         continue;
                     }
-                    if (((data.dwFileAttributes & 0x10) != 0)) {
+                    if (((data.dwFileAttributes & (uint) FileAttributes.Directory) != 0)) {
                         this.AddTree(Path.Combine(dir, name));
                     } else {
                         this.AddRow(Path.Combine(dir, name));
