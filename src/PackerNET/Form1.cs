@@ -10,25 +10,25 @@ namespace PackerNET {
         
         private System.Windows.Forms.MainMenu mainMenu1;
         
-        private System.Windows.Forms.MenuItem menuItem1;
+        private System.Windows.Forms.MenuItem mnuFile;
         
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem mnuSeparator1;
         
-        private System.Windows.Forms.MenuItem menuItem3;
+        private System.Windows.Forms.MenuItem mnuNew;
         
-        private System.Windows.Forms.MenuItem menuItem4;
+        private System.Windows.Forms.MenuItem mnuOpen;
         
-        private System.Windows.Forms.MenuItem menuItem5;
+        private System.Windows.Forms.MenuItem mnuSave;
         
-        private System.Windows.Forms.MenuItem menuItem6;
+        private System.Windows.Forms.MenuItem mnuSeparator2;
         
-        private System.Windows.Forms.MenuItem menuItem11;
+        private System.Windows.Forms.MenuItem mnuExit;
         
-        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.GroupBox grpMethods;
         
         private System.Windows.Forms.ImageList Icons;
         
-        private System.Windows.Forms.GroupBox groupBox2;
+        private System.Windows.Forms.GroupBox grpBlockSize;
         
         private System.Windows.Forms.TrackBar trbBlockSize;
         
@@ -68,7 +68,7 @@ namespace PackerNET {
         
         private System.Windows.Forms.CheckBox chkLZO;
         
-        private System.Windows.Forms.GroupBox groupBox3;
+        private System.Windows.Forms.GroupBox grpDrive;
         
         private System.Windows.Forms.Label lblDriveSpeed;
         
@@ -82,13 +82,13 @@ namespace PackerNET {
         
         private System.Windows.Forms.Timer timer1;
         
-        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private System.Windows.Forms.ColumnHeader colFile;
         
-        private System.Windows.Forms.ColumnHeader columnHeader2;
+        private System.Windows.Forms.ColumnHeader colRatio;
         
         private System.Windows.Forms.Label lblDriveCap;
         
-        private System.Windows.Forms.GroupBox groupBox4;
+        private System.Windows.Forms.GroupBox grpRootDir;
         
         private System.Windows.Forms.Label lblRootDir;
         
@@ -122,10 +122,10 @@ namespace PackerNET {
             this.btnAddFiles.Enabled = true;
             this.btnRemove.Enabled = true;
             this.btnSave.Enabled = true;
-            this.menuItem5.Enabled = true;
-            this.groupBox1.Enabled = true;
-            this.groupBox2.Enabled = true;
-            this.groupBox3.Enabled = true;
+            this.mnuSave.Enabled = true;
+            this.grpMethods.Enabled = true;
+            this.grpBlockSize.Enabled = true;
+            this.grpDrive.Enabled = true;
         }
         
         private void Remove(object sender, System.EventArgs e) {
@@ -141,7 +141,7 @@ namespace PackerNET {
         /// <summary>
         /// Closing the main form ends Application.Run and with it the program.
         /// </summary>
-        private void menuItem11_Click(object sender, System.EventArgs e) {
+        private void mnuExit_Click(object sender, System.EventArgs e) {
             this.Close();
         }
         
@@ -152,15 +152,15 @@ namespace PackerNET {
             this.New(sender, e);
         }
         
-        private void menuItem3_Click(object sender, System.EventArgs e) {
+        private void mnuNew_Click(object sender, System.EventArgs e) {
             this.New(sender, e);
         }
         
-        private void menuItem4_Click(object sender, System.EventArgs e) {
+        private void mnuOpen_Click(object sender, System.EventArgs e) {
             this.Open(sender, e);
         }
         
-        private void menuItem5_Click(object sender, System.EventArgs e) {
+        private void mnuSave_Click(object sender, System.EventArgs e) {
             this.Save(sender, e);
         }
         
@@ -425,10 +425,10 @@ namespace PackerNET {
             this.btnAddFiles.Enabled = false;
             this.btnRemove.Enabled = false;
             this.btnSave.Enabled = false;
-            this.menuItem5.Enabled = false;
-            this.groupBox1.Enabled = false;
-            this.groupBox2.Enabled = false;
-            this.groupBox3.Enabled = false;
+            this.mnuSave.Enabled = false;
+            this.grpMethods.Enabled = false;
+            this.grpBlockSize.Enabled = false;
+            this.grpDrive.Enabled = false;
         }
         
         private unsafe void Test(object sender, EventArgs e) {
